@@ -68,7 +68,7 @@ namespace norbeZo
                 {
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
-                        folderBox.Text = dialog.SelectedPath;
+                        folderBox.Text = Path.Combine(dialog.SelectedPath, "fenvilio.net");
                     }
                 }
             };
